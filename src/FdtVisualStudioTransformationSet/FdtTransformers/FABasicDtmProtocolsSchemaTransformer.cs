@@ -27,7 +27,7 @@ namespace Welbetor.Transformer
                     XElement result = new XElement(Fdt121Schema.NsFdt + "BusCategory",
             new XAttribute("busCategory", busCategory.ProtocolId),
             new XElement(Fdt121Schema.NsFdt + "CommunicationTypeEntry",
-             new XAttribute("communicationType", (busCategory.CommunicationType).ToString().ToLower())));
+             new XAttribute("communicationType", busCategory.CommunicationType.ToString().ToLower())));
                     if (busCategory.ProtocolName != null)
                     {
                         result.Add(new XAttribute("busCategoryName", busCategory.ProtocolName));
