@@ -124,7 +124,7 @@ namespace Welbetor.Transformer
                 throw new FdtXmlTransformationException("XML does not comply with DTMProtocolsSchema definition.");
             }
 
-            if (root.Name.Namespace != XNamespace.Get("x-schema:DTMProtocolsSchema.xml") && root.Name.Namespace != XNamespace.Get("x-schema:FDTDataTypesSchema.xml"))
+            if (root.Name.Namespace != Fdt121Schema.NsPrt && root.Name.Namespace != Fdt121Schema.NsFdt)
             {
                 throw new FdtXmlTransformationException(string.Format("Invalid document name space '{0}'.", root.Name.NamespaceName));
             }
